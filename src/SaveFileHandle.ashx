@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="SaveFileHandle.ashx.cs" Class="SaveFileHandle" %>
