@@ -1,5 +1,4 @@
 #!/bin/bash
-# Serves src/ at http://127.0.0.1:8080/: the Mono FastCGI server behind nginx. Ctrl-C stops both.
 cd "$(dirname "$0")"
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:src /socket=tcp:127.0.0.1:9000 &
 trap "kill $!" EXIT

@@ -1,5 +1,4 @@
 #!/bin/bash
-# Starts the site, posts documents with curl and checks what lands in src/test-files/.
 cd "$(dirname "$0")"
 pass=0 fail=0 tmp=$(mktemp -d)
 check() { if eval "$2"; then pass=$((pass+1)); else fail=$((fail+1)); echo "FAILED: $1"; fi; }
@@ -12,6 +11,7 @@ check "replace" '[ "$(post two a.doc test-files)" = 200 ] && [ "$(cat src/test-f
 check "nameless file" '[ "$(post three "" test-files)" = 200 ] && [ "$(cat src/test-files/defaultFileName.doc)" = three ]'
 before=$(ls -R src)
 check "missing folder" '[ "$(post four b.doc missing)" = 500 ] && [ "$(ls -R src)" = "$before" ]'
+check "server page" '[ "$(post five a.aspx test-files)" = 403 ]'
 kill -- -$!
 rm -rf src/test-files $tmp
 echo "$pass passed, $fail failed"

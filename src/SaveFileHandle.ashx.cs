@@ -38,6 +38,10 @@ public class SaveFileHandle : IHttpHandler, IRequiresSessionState
         if (context.Request.Files.Count >= 1)
         {
             string finalFilePath = context.Server.MapPath("~/" + filepath) + "\\" + GetPostFileName(context.Request.Files[0].FileName);
+            if (!Path.GetFullPath(finalFilePath.Replace('\\', '/')).StartsWith(HttpRuntime.AppDomainAppPath) || Array.IndexOf(".aspx .ashx .asmx .asax .ascx .master .svc .config .dll .cs .vb".Split(' '), Path.GetExtension(finalFilePath).ToLower()) >= 0)
+            {
+                throw new HttpException(403, "Forbidden");
+            }
             if (File.Exists(finalFilePath))
             {
                 File.Move(finalFilePath, finalFilePath + ".bak");
@@ -51,6 +55,7 @@ public class SaveFileHandle : IHttpHandler, IRequiresSessionState
             {
                 if (File.Exists(finalFilePath + ".bak"))
                 {
+                    File.Delete(finalFilePath);
                     File.Move(finalFilePath + ".bak", finalFilePath);
                 }
                 throw (e);
