@@ -13,8 +13,7 @@ public class SaveFileHandle : IHttpHandler, IRequiresSessionState
         if (fullName != null && fullName.Length >= 1)
         {
             fullName = fullName.Replace('/', '\\');
-            String[] temp;
-            temp = (fullName).Split('\\');
+            String[] temp = fullName.Split('\\');
             return temp[temp.Length - 1];
         }
         else
@@ -58,7 +57,7 @@ public class SaveFileHandle : IHttpHandler, IRequiresSessionState
                     File.Delete(finalFilePath);
                     File.Move(finalFilePath + ".bak", finalFilePath);
                 }
-                throw (e);
+                throw e;
             }
 
         }
